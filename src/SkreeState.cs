@@ -22,6 +22,7 @@ public class SkreeState : MonoBehaviour
   private Transform tform;
   private StrobeAnimation strober;
   private bool falling;
+  private bool landed;
 
   void Start()
   {
@@ -39,8 +40,9 @@ public class SkreeState : MonoBehaviour
 
     float dotDown = Vector3.Dot(Vector3.down, dirDown);
 
-    // Enemies will begin falling if the player is aligned with them directly.
-    if (dotDown > .96) {
+    // Enemies will begin falling if the player is aligned with them directly. A landed enemy does
+    // not fall again, so it fires only once.
+    if (dotDown > .96 && !landed) {
       falling = true;
       // An interval of 1 changes the sprite every frame while falling.
       strober.interval = 1;
@@ -52,6 +54,7 @@ public class SkreeState : MonoBehaviour
       // Detect if enemy has hit the ground. If so, start the 2s death countdown.
       if (isGrounded()){
         falling = false;
+        landed = true;
         strober.spriteRenderer.sprite = strober.sprites[0];
         GetComponent<StrobeAnimation>().enabled = false;
         StartCoroutine(SelfDestruct());
