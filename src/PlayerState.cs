@@ -11,17 +11,17 @@ public class PlayerState : MonoBehaviour
 
   void Awake()
   {
-  instance = this;
+    instance = this;
   }
 
   void Start()
   {
-  SoundState.instance.SubscribeToFreezeGameCallback(Freeze);
+    SoundState.instance.SubscribeToFreezeGameCallback(Freeze);
   }
 
   void OnDestroy()
   {
-  SoundState.instance.UnsubscribeToFreezeGameCallback(Freeze);
+    SoundState.instance.UnsubscribeToFreezeGameCallback(Freeze);
   }
 
   private void Freeze(bool frozen)
