@@ -157,8 +157,9 @@ public static class Program
       int bullets = GameObject.FindGameObjectsWithTag("Bullet").Length;
       if (bullets > shots) Console.WriteLine($"{time} skree fired {bullets - shots} shots");
       shots = bullets;
-      if (skreeAlive && !Level.InScene(skree.gameObject)) Console.WriteLine($"{time} skree removed");
-      skreeAlive = Level.InScene(skree.gameObject);
+      bool alive = Level.InScene(skree.gameObject);
+      if (skreeAlive && !alive) Console.WriteLine($"{time} skree removed");
+      skreeAlive = alive;
       ZebState current = spawner.GetComponentInChildren<ZebState>();
       if (current != zeb) Console.WriteLine(current == null ? $"{time} zeb gone" : $"{time} zeb spawned at {At(current)}");
       zeb = current;
