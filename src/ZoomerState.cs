@@ -39,22 +39,22 @@ public class ZoomerState : MonoBehaviour
     Ray forwards = new Ray(pminus + 0.8f * tform.right, -1f * tform.up);
     Ray ahead = new Ray(pminus + 0.4f * tform.right, -1f * tform.up);
     RaycastHit hitBack, hitFore, hitAhead;
-    bool hackBack = Physics.Raycast(backwards, out hitBack, 0.9f);
-    bool hackFore = Physics.Raycast(forwards, out hitFore, 0.9f);
-    bool hackAhead = Physics.Raycast(ahead, out hitAhead, 0.9f);
+    bool surfaceBack = Physics.Raycast(backwards, out hitBack, 0.9f);
+    bool surfaceFore = Physics.Raycast(forwards, out hitFore, 0.9f);
+    bool surfaceAhead = Physics.Raycast(ahead, out hitAhead, 0.9f);
     // Player hits are discarded so the player is never treated as a surface.
-    if (hackBack && hitBack.collider.gameObject.tag == "Player") {
-      hackBack = false;
+    if (surfaceBack && hitBack.collider.gameObject.tag == "Player") {
+      surfaceBack = false;
     }
-    if (hackFore && hitFore.collider.gameObject.tag == "Player") {
-      hackFore = false;
+    if (surfaceFore && hitFore.collider.gameObject.tag == "Player") {
+      surfaceFore = false;
     }
-    if (hackAhead && hitAhead.collider.gameObject.tag == "Player") {
-      hackAhead = false;
+    if (surfaceAhead && hitAhead.collider.gameObject.tag == "Player") {
+      surfaceAhead = false;
     }
 
     // Execute the rotation and then move forward.
-    if (!hackBack && !hackFore && !hackAhead) {
+    if (!surfaceBack && !surfaceFore && !surfaceAhead) {
       tform.Rotate(0, 0, -90);
       tform.Translate(Vector3.right * 0.8f);
 
